@@ -14,6 +14,8 @@ namespace AirStrikeKit
             Score = 0;
             Killed = 0;
             timer = UIManager.Instance.currentLevel.time;
+            UIManager.Instance.HideLoading();
+            UIManager.Instance.ShowDescription();
         }
 
 
