@@ -110,6 +110,11 @@ public class IAPManager
     }
 	
     public void RestoreNonConsumableItem() {
+		IAP.restoreCompletedTransactions ((string productID) => {
+			if(OnProductRestored != null) {
+				OnProductRestored(productID);
+			}
+		});
     }
 
     public delegate void IAPInitialized();

@@ -54,7 +54,7 @@ public class JetCraft : MonoBehaviour
 			
 		if(!isLocked)
 		{
-			if(PlayerPrefs.GetInt("SelectedJet",1)==index-1)
+			if(PlayerPrefs.GetInt("SelectedJet",0)==index-1)
 			{
 				SelectText.text="Selected";
 			}
