@@ -67,23 +67,29 @@ public static class Host
 					Console.WriteLine (words [1] + " can't be tapped.");
 				break;
 			case "slide":
-				Find<Slider> (words [1]).value = float.Parse (words [2], CultureInfo.InvariantCulture);
+				Slider slider = Find<Slider> (words [1]);
+				if (slider == null)
+					Console.WriteLine ("No slider " + words [1] + " on the screen.");
+				else
+					slider.value = float.Parse (words [2], CultureInfo.InvariantCulture);
 				break;
 			case "wait":
 				for (int i = (int)Math.Round (float.Parse (words [1], CultureInfo.InvariantCulture) / FrameLength); i > 0; i--)
 					Engine.Frame (FrameLength);
 				break;
 			case "kill":
-				if (Object.FindObjectOfType<GameManager> () == null)
+				GameManager game = Object.FindObjectOfType<GameManager> ();
+				if (game == null)
 					Console.WriteLine ("No level is being played.");
 				else
-					Object.FindObjectOfType<GameManager> ().AddScore (int.Parse (words [1]));
+					game.AddScore (int.Parse (words [1]));
 				break;
 			case "hit":
-				if (Object.FindObjectOfType<DamageManager> () == null)
+				DamageManager jet = Object.FindObjectOfType<DamageManager> ();
+				if (jet == null)
 					Console.WriteLine ("No jet in the air.");
 				else
-					Object.FindObjectOfType<DamageManager> ().ApplyDamage (int.Parse (words [1]));
+					jet.ApplyDamage (int.Parse (words [1]));
 				break;
 			default:
 				Console.WriteLine (Help);

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace GoogleMobileAds.Api
 {
 	public class AdSize { public static AdSize SmartBanner = new AdSize (); }
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Top }
 
 	public class AdRequest
 	{

@@ -165,13 +165,13 @@ namespace UnityEngine
 	/// <summary>The player loop, run by the host: messages by name, frames, invokes and destruction.</summary>
 	public static class Engine
 	{
-		public class Call { public MonoBehaviour target; public string method; public double due; }
+		internal class Call { public MonoBehaviour target; public string method; public double due; }
 
 		public static List<GameObject> roots = new List<GameObject> ();
 		internal static List<Call> invokes = new List<Call> ();
 		internal static double now;
 
-		public static void Send (MonoBehaviour b, string message)
+		internal static void Send (MonoBehaviour b, string message)
 		{
 			MethodInfo m = b.GetType ().GetMethod (message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			if (m == null)
