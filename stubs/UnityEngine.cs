@@ -320,9 +320,11 @@ namespace UnityEngine
 						f.SetValue (clone, Activator.CreateInstance (value.GetType ()));
 					else if (value is Object[]) {
 						Array array = (Array)((Array)value).Clone ();
-						for (int i = 0; i < array.Length; i++)
-							if (array.GetValue (i) != null && map.ContainsKey (array.GetValue (i)))
-								array.SetValue (map [array.GetValue (i)], i);
+						for (int i = 0; i < array.Length; i++) {
+							object element = array.GetValue (i);
+							if (element != null && map.ContainsKey (element))
+								array.SetValue (map [element], i);
+						}
 						f.SetValue (clone, array);
 					}
 				}

@@ -7,6 +7,9 @@ using Object = UnityEngine.Object;
 
 public class GameTests : Play
 {
+	/// <summary>What any of the three kinds of ad prints when shown.</summary>
+	const string AnyAd = "Unity Ads video shown|interstitial shown at None|AdMob interstitial shown|interstitial shown at CrossPromo";
+
 	[Fact]
 	public void LevelListOpensLevelOneAndFillsSavedStars ()
 	{
@@ -76,7 +79,7 @@ public class GameTests : Play
 		Assert.Equal (0.67f, Host.Find<Image> ("Stars").fillAmount, 2);
 		Assert.Equal (2, PlayerPrefs.GetInt ("LevelsUnlocked1"));
 		Assert.False (UIManager.Instance.GoJet.activeSelf);
-		Assert.Matches ("Unity Ads video shown|interstitial shown at None|AdMob interstitial shown|interstitial shown at CrossPromo", Said ());
+		Assert.Matches (AnyAd, Said ());
 	}
 
 	[Fact]
@@ -115,7 +118,7 @@ public class GameTests : Play
 		Assert.Equal ("GAME OVER", Text ("Title"));
 		Assert.Equal ("CASH : 200", Text ("Cash"));
 		Assert.False (UIManager.Instance.GoJet.activeSelf);
-		Assert.Matches ("Unity Ads video shown|interstitial shown at None|AdMob interstitial shown|interstitial shown at CrossPromo", Said ());
+		Assert.Matches (AnyAd, Said ());
 	}
 
 	[Fact]
