@@ -166,6 +166,7 @@ public class AdsManager : MonoBehaviour
         {
             bannerView.Hide();
             bannerView.Destroy();
+            bannerView = null;
         }
     }
     /// <summary>
@@ -247,7 +248,7 @@ public class AdsManager : MonoBehaviour
     public bool ShowRewardedVideoAds()
     {
         bool isAvailable = false;
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady(rewardedVideoZoneID))
         {
             ShowOptions options = new ShowOptions { resultCallback = OnUnityRewardedVideoShown };
             Advertisement.Show(rewardedVideoZoneID, options);
@@ -350,11 +351,12 @@ public class AdsManager : MonoBehaviour
     private void InitializeIDs()
     {
         #region FOR_DEVELOPMENT
-        admobBannerID = admobBannerAndroid;
-        admobInterstitialID = admobInterstitialAndroid;
-        unityAdsID = unityAdsAndroid;
-        chartboostAppID = chartboostAppIdAndroid;
-        chartboostSignature = chartboostSignatureAndroid;
+        bool iOS = Application.platform == RuntimePlatform.IPhonePlayer;
+        admobBannerID = iOS ? admobBannerIOS : admobBannerAndroid;
+        admobInterstitialID = iOS ? admobInterstitialIOS : admobInterstitialAndroid;
+        unityAdsID = iOS ? unityAdsIOS : unityAdsAndroid;
+        chartboostAppID = iOS ? chartboostAppIdIOS : chartboostAppIdAndroid;
+        chartboostSignature = iOS ? chartboostSignatureIOS : chartboostSignatureAndroid;
         #endregion
 
     }

@@ -40,6 +40,7 @@ public class Level : MonoBehaviour {
 		} else {
 			GetComponent<Button>().interactable = false;
 		}
+		GetComponent<Button>().onClick.RemoveAllListeners();
 		GetComponent<Button>().onClick.AddListener(()=> UIManager.Instance.OnLevelClick(this));
 	}
 }

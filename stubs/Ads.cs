@@ -46,15 +46,25 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		/// <summary>Placements whose video has not loaded yet; only a test adds one.</summary>
+		public static List<string> loading = new List<string> ();
 		public static bool isSupported { get { return true; } }
-		public static void Initialize (string gameId) { initialized = true; }
-		public static bool IsReady () { return initialized; }
+
+		public static void Initialize (string gameId)
+		{
+			initialized = true;
+			Console.WriteLine ("Unity Ads initialised for game " + gameId);
+		}
+
+		public static bool IsReady () { return IsReady ("defaultZone"); }
+		public static bool IsReady (string placementId) { return initialized && !loading.Contains (placementId); }
 		public static void Show () { Console.WriteLine ("Unity Ads video shown"); }
 
 		public static void Show (string zoneId, ShowOptions options)
 		{
-			Console.WriteLine ("Unity Ads video shown at " + zoneId);
-			options.resultCallback (ShowResult.Finished);
+			bool ready = IsReady (zoneId);
+			Console.WriteLine ("Unity Ads video " + (ready ? "shown" : "failed") + " at " + zoneId);
+			options.resultCallback (ready ? ShowResult.Finished : ShowResult.Failed);
 		}
 	}
 }

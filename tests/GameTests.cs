@@ -1,5 +1,6 @@
 using AirStrikeKit;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WELBELIXWeaponSystem;
 using Xunit;
@@ -37,7 +38,10 @@ public class GameTests : Play
 	public void StartingALevelLoadsItsSceneThenSpawnsTheSelectedJet ()
 	{
 		Run ("tap Play", "tap Env2");
+		int loads = 0;
+		SceneManager.build += index => loads++;
 		Host.Do ("tap 1");
+		Assert.Equal (1, loads);
 		Assert.Equal (2, Host.scene);
 		Assert.Equal ("Loading...", Text ("Loading"));
 		Host.Step ();

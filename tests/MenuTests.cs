@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Prime31;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -112,6 +113,13 @@ public class MenuTests : Play
 		AdsManager.SharedInstance.OnRewardedVideoCompleted += r => reward = r;
 		Assert.True (AdsManager.SharedInstance.ShowRewardedVideoAds ());
 		Assert.Equal (50, reward);
+		Advertisement.loading.Add ("rewardedVideoZone");
+		Said ();
+		Assert.True (AdsManager.SharedInstance.ShowRewardedVideoAds ());
+		Assert.Contains ("Chartboost rewarded video shown at None", Said ());
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		StartAfresh ();
+		Assert.Contains ("Unity Ads initialised for game 126974", Said ());
 	}
 
 	[Fact]

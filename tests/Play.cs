@@ -17,6 +17,8 @@ public abstract class Play
 	{
 		IAP.answerPaid = false;
 		IAP.sold.Clear ();
+		Application.platform = RuntimePlatform.Android;
+		UnityEngine.Advertisements.Advertisement.loading.Clear ();
 		Console.SetOut (output);
 		Console.SetIn (new StringReader (""));
 		StartAfresh ();
