@@ -98,8 +98,8 @@ public class AdsManager : MonoBehaviour
         if (PlayerPrefs.GetInt("noads", 0) == 0)
         {
             bannerView = new BannerView(admobBannerID, AdSize.SmartBanner, AdPosition.Top);
-            AdRequest re = new AdRequest.Builder().Build();
-            bannerView.LoadAd(re);
+            AdRequest bannerRequest = new AdRequest.Builder().Build();
+            bannerView.LoadAd(bannerRequest);
             interstitial = new InterstitialAd(admobInterstitialID);
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);
