@@ -350,14 +350,12 @@ public class AdsManager : MonoBehaviour
 
     private void InitializeIDs()
     {
-        #region FOR_DEVELOPMENT
         bool iOS = Application.platform == RuntimePlatform.IPhonePlayer;
         admobBannerID = iOS ? admobBannerIOS : admobBannerAndroid;
         admobInterstitialID = iOS ? admobInterstitialIOS : admobInterstitialAndroid;
         unityAdsID = iOS ? unityAdsIOS : unityAdsAndroid;
         chartboostAppID = iOS ? chartboostAppIdIOS : chartboostAppIdAndroid;
         chartboostSignature = iOS ? chartboostSignatureIOS : chartboostSignatureAndroid;
-        #endregion
 
     }
 
